@@ -11,13 +11,22 @@ using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml
 {
-    [EditorBrowsable(EditorBrowsableState.Never)]
     public partial class ThemeStyles
     {
         private static readonly Uri BaseUri = new("avares://SS14.Launcher/Theme/Theme.xaml");
 
         public static void PopulateStyles(IServiceProvider provider, Styles rootInstance)
         {
+            // The theme's palette. An app's own resources are looked up before these, so it can
+            // override any key.
+            rootInstance.Resources["ThemeNanoGoldBrush"] = new SolidColorBrush(Color.FromUInt32(0xFFA88B5E));
+            rootInstance.Resources["ThemeSubTextBrush"] = new SolidColorBrush(Color.FromUInt32(0xFF8C8C96));
+            rootInstance.Resources["SenseLineHorizontalBrush"] = new SolidColorBrush(Color.FromUInt32(0xFF3E6C45));
+            rootInstance.Resources["ThemeTabItemHoveredBrush"] = new SolidColorBrush(Color.FromUInt32(0xFF3A3A44));
+            rootInstance.Resources["ThemeTabItemSelectedBrush"] = new SolidColorBrush(Color.FromUInt32(0xFF4A4A5C));
+            rootInstance.Resources["ThemeButtonHoveredBrush"] = new SolidColorBrush(Color.FromUInt32(0xFF575B7F));
+            rootInstance.Resources["ThemeListSeparatorColor"] = Color.FromUInt32(0xFF3C3C46);
+
             // Dynamic resources are looked up again when the theme changes, so these headings
             // update while the app runs.
             rootInstance.Add(new Style(x => x.OfType<TextBlock>().Class("NanoHeading"))

@@ -17,12 +17,16 @@ namespace CompiledAvaloniaXaml
     {
         public static void BuildButtonTheme(IServiceProvider serviceProvider, Styles resources)
         {
+            // The template factory needs a root object and a parent stack, which the caller's
+            // provider need not have, so it is handed a context over that provider.
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, Array.Empty<object>(), BaseUri.OriginalString)
+                { RootObject = resources, IntermediateRoot = resources };
             var buttonStyle = new Style { Selector = Selectors.OfType(null, typeof(Button)) };
             // The template body is built by a deferred factory, so each templated Button gets its
             // own control tree.
             buttonStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_1.Build, serviceProvider)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_1.Build, context)
             }));
             buttonStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(0, 2, 0, 2)));
             buttonStyle.Add(new Setter(Layoutable.MarginProperty, new Thickness(1, 1, 1, 1)));
@@ -166,6 +170,10 @@ namespace CompiledAvaloniaXaml
 
         public static void BuildDropDownTheme(IServiceProvider serviceProvider, Styles resources)
         {
+            // The template factory needs a root object and a parent stack, which the caller's
+            // provider need not have, so it is handed a context over that provider.
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, Array.Empty<object>(), BaseUri.OriginalString)
+                { RootObject = resources, IntermediateRoot = resources };
             var dropDownStyle = new Style
             {
                 Selector = Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown))
@@ -173,7 +181,7 @@ namespace CompiledAvaloniaXaml
             dropDownStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("ThemeControlMidBrush")));
             dropDownStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_5.Build, serviceProvider)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_5.Build, context)
             }));
             resources.Add(dropDownStyle);
 
