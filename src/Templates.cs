@@ -27,24 +27,14 @@ namespace CompiledAvaloniaXaml
                 [!ContentPresenter.HorizontalContentAlignmentProperty] = new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty),
                 [!ContentPresenter.VerticalContentAlignmentProperty] = new TemplateBinding(ContentControl.VerticalContentAlignmentProperty),
             };
-            var margin = new Panel { Name = "PART_Margin", Children = { presenter } };
-            Register(serviceProvider, presenter, margin);
             return new Panel
             {
                 Children =
                 {
                     new AngleBox { [!AngleBox.BackgroundProperty] = new TemplateBinding(TemplatedControl.BackgroundProperty) },
-                    margin,
+                    new Panel { Name = "PART_Margin", Children = { presenter } },
                 }
             };
-        }
-
-        /// <summary>Registers named template parts in the template's name scope.</summary>
-        internal static void Register(IServiceProvider serviceProvider, params Control[] parts)
-        {
-            var nameScope = (INameScope)serviceProvider.GetService(typeof(INameScope));
-            foreach (var part in parts)
-                nameScope.Register(part.Name, part);
         }
     }
 
@@ -66,7 +56,6 @@ namespace CompiledAvaloniaXaml
                 [!ContentPresenter.ContentProperty] = new TemplateBinding(ContentControl.ContentProperty),
                 [!ContentPresenter.PaddingProperty] = new TemplateBinding(TemplatedControl.PaddingProperty),
             };
-            ToggleButtonTemplateBuilder.Register(serviceProvider, presenter);
             var arrow = new Path
             {
                 Data = Geometry.Parse("M0,0 L8,0 L4,4 Z"),
@@ -102,7 +91,6 @@ namespace CompiledAvaloniaXaml
                 [!ContentPresenter.PaddingProperty] = new TemplateBinding(TemplatedControl.PaddingProperty),
                 [!ContentPresenter.HorizontalContentAlignmentProperty] = new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty),
             };
-            ToggleButtonTemplateBuilder.Register(serviceProvider, presenter);
             return presenter;
         }
     }
