@@ -196,9 +196,15 @@ namespace Tests
         {
             var window = Window();
             var dropDown = Find<DropDown>(window, d => d.IsEnabled);
-            Assert.Same(Resource(window, "ThemeControlMidBrush"), Part<AngleBox>(dropDown).Background);
+            var box = Part<AngleBox>(dropDown);
+            Assert.Same(Resource(window, "ThemeControlMidBrush"), box.Background);
 
-            Click(window, dropDown);
+            var centre = Centre(dropDown, window);
+            window.MouseMove(centre);
+            Assert.Same(Resource(window, "ThemeButtonHoveredBrush"), box.Background);
+            window.MouseDown(centre, Avalonia.Input.MouseButton.Left);
+            Assert.Same(Resource(window, "ThemeControlHighBrush"), box.Background);
+            window.MouseUp(centre, Avalonia.Input.MouseButton.Left);
             Assert.True(dropDown.Flyout!.IsOpen);
             var firstItem = (MenuItem)((MenuFlyout)dropDown.Flyout).Items[0]!;
             Assert.True(firstItem.PointToScreen(new Point(0, 0)).Y >= dropDown.PointToScreen(new Point(0, dropDown.Bounds.Height)).Y);
