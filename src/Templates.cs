@@ -15,7 +15,7 @@ namespace CompiledAvaloniaXaml
     /// The Button and ToggleButton template: an AngleBox drawing the Background, and over it
     /// PART_Margin holding PART_ContentPresenter.
     /// </summary>
-    internal class ToggleButtonTemplateBuilder
+    internal class ButtonTemplateBuilder
     {
         public static object Build(IServiceProvider serviceProvider)
         {
@@ -38,14 +38,14 @@ namespace CompiledAvaloniaXaml
         }
     }
 
-    internal class XamlClosure_1 : ToggleButtonTemplateBuilder
+    internal class ToggleButtonTemplateBuilder : ButtonTemplateBuilder
     {
     }
 
     /// <summary>
     /// The DropDown template: an AngleBox drawing the Background, the content and a down arrow.
     /// </summary>
-    internal class XamlClosure_5
+    internal class DropDownTemplateBuilder
     {
         public static object Build(IServiceProvider serviceProvider)
         {

@@ -26,7 +26,7 @@ namespace CompiledAvaloniaXaml
             // own control tree.
             buttonStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_1.Build, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ButtonTemplateBuilder.Build, context)
             }));
             buttonStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(0, 2, 0, 2)));
             buttonStyle.Add(new Setter(Layoutable.MarginProperty, new Thickness(1, 1, 1, 1)));
@@ -181,7 +181,7 @@ namespace CompiledAvaloniaXaml
             dropDownStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("ThemeControlMidBrush")));
             dropDownStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_5.Build, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(DropDownTemplateBuilder.Build, context)
             }));
             resources.Add(dropDownStyle);
 
