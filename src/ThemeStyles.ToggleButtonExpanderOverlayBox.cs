@@ -101,7 +101,7 @@ namespace CompiledAvaloniaXaml {
             DynamicResourceExtension hoveredBrush = new DynamicResourceExtension("ThemeButtonHoveredBrush");
             // The target property is set only around ProvideValue and then reset to null. The next
             // extension resolved on this context will not see a stale target.
-            context.ProvideTargetProperty = XamlIlHelpers.bin();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             global::Avalonia.Data.IBinding hoveredBinding = hoveredBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             pointerOverSetter.Value = hoveredBinding;
@@ -117,7 +117,7 @@ namespace CompiledAvaloniaXaml {
             context.PushParent(pressedSetter);
             pressedSetter.Property = TemplatedControl.BackgroundProperty;
             DynamicResourceExtension pressedBrush = new DynamicResourceExtension("ThemeControlHighBrush");
-            context.ProvideTargetProperty = XamlIlHelpers.bin();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             global::Avalonia.Data.IBinding pressedBinding = pressedBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             pressedSetter.Value = pressedBinding;
@@ -134,7 +134,7 @@ namespace CompiledAvaloniaXaml {
             checkedSetter.Property = TemplatedControl.BackgroundProperty;
             // Checked uses the same brush as pressed, so both states render alike.
             DynamicResourceExtension checkedBrush = new DynamicResourceExtension("ThemeControlHighBrush");
-            context.ProvideTargetProperty = XamlIlHelpers.bin();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             global::Avalonia.Data.IBinding checkedBinding = checkedBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             checkedSetter.Value = checkedBinding;
@@ -226,7 +226,7 @@ namespace CompiledAvaloniaXaml {
             backgroundSetter.Property = TemplatedControl.BackgroundProperty;
             DynamicResourceExtension backgroundBrush = new DynamicResourceExtension();
             backgroundBrush.ResourceKey = "ThemeBackgroundBrush";
-            context.ProvideTargetProperty = XamlIlHelpers.bin();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             global::Avalonia.Data.IBinding backgroundBinding = backgroundBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             backgroundSetter.Value = backgroundBinding;

@@ -65,7 +65,7 @@ namespace CompiledAvaloniaXaml
     internal static class XamlIlHelpers
     {
         /// <summary>The target property of every call site: a Setter's Value.</summary>
-        public static PropertyInfo bin() => typeof(Setter).GetProperty(nameof(Setter.Value));
+        public static PropertyInfo SetterValueProperty() => typeof(Setter).GetProperty(nameof(Setter.Value));
     }
 
     internal class ToggleButtonResources
