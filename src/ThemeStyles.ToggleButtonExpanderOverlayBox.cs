@@ -4,6 +4,7 @@ namespace CompiledAvaloniaXaml {
     using global::Avalonia;
     using global::Avalonia.Controls;
     using global::Avalonia.Controls.Primitives;
+    using global::Avalonia.Data;
     using global::Avalonia.Layout;
     using global::Avalonia.Markup.Xaml.MarkupExtensions;
     using global::Avalonia.Markup.Xaml.Templates;
@@ -12,7 +13,7 @@ namespace CompiledAvaloniaXaml {
     using global::SS14.Launcher.Views;
     
     
-    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    [EditorBrowsable(EditorBrowsableState.Never)]
     public partial class ThemeStyles {
         
         public static void PopulateToggleButtonTheme(IServiceProvider serviceProvider, Styles styles) {
@@ -29,7 +30,7 @@ namespace CompiledAvaloniaXaml {
             // applied to a control, not when the style is created.
             baseStyle.Add(new Setter() {
                         Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate() {
-                            Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(new Func<IServiceProvider, object>(ToggleButtonTemplateBuilder.Build), context)}});
+                            Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ToggleButtonTemplateBuilder.Build, context)}});
             baseStyle.Add(new Setter() {
                         Property = TemplatedControl.PaddingProperty, Value = new Thickness(0, 2, 0, 2)});
             baseStyle.Add(new Setter() {
@@ -102,7 +103,7 @@ namespace CompiledAvaloniaXaml {
             // The target property is set only around ProvideValue and then reset to null. The next
             // extension resolved on this context will not see a stale target.
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            global::Avalonia.Data.IBinding hoveredBinding = hoveredBrush.ProvideValue(context);
+            IBinding hoveredBinding = hoveredBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             pointerOverSetter.Value = hoveredBinding;
             context.PopParent();
@@ -118,7 +119,7 @@ namespace CompiledAvaloniaXaml {
             pressedSetter.Property = TemplatedControl.BackgroundProperty;
             DynamicResourceExtension pressedBrush = new DynamicResourceExtension("ThemeControlHighBrush");
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            global::Avalonia.Data.IBinding pressedBinding = pressedBrush.ProvideValue(context);
+            IBinding pressedBinding = pressedBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             pressedSetter.Value = pressedBinding;
             context.PopParent();
@@ -135,7 +136,7 @@ namespace CompiledAvaloniaXaml {
             // Checked uses the same brush as pressed, so both states render alike.
             DynamicResourceExtension checkedBrush = new DynamicResourceExtension("ThemeControlHighBrush");
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            global::Avalonia.Data.IBinding checkedBinding = checkedBrush.ProvideValue(context);
+            IBinding checkedBinding = checkedBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             checkedSetter.Value = checkedBinding;
             context.PopParent();
@@ -173,7 +174,7 @@ namespace CompiledAvaloniaXaml {
             templateSetter.Property = TemplatedControl.TemplateProperty;
             ControlTemplate template = new ControlTemplate();
             context.PushParent(template);
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(new Func<IServiceProvider, object>(ExpanderTemplateBuilder.Build), context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ExpanderTemplateBuilder.Build, context);
             context.PopParent();
             templateSetter.Value = template;
             context.PopParent();
@@ -215,7 +216,7 @@ namespace CompiledAvaloniaXaml {
             templateSetter.Property = TemplatedControl.TemplateProperty;
             ControlTemplate template = new ControlTemplate();
             context.PushParent(template);
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(new Func<IServiceProvider, object>(OverlayBoxTemplateBuilder.Build), context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(OverlayBoxTemplateBuilder.Build, context);
             context.PopParent();
             templateSetter.Value = template;
             context.PopParent();
@@ -227,7 +228,7 @@ namespace CompiledAvaloniaXaml {
             DynamicResourceExtension backgroundBrush = new DynamicResourceExtension();
             backgroundBrush.ResourceKey = "ThemeBackgroundBrush";
             context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            global::Avalonia.Data.IBinding backgroundBinding = backgroundBrush.ProvideValue(context);
+            IBinding backgroundBinding = backgroundBrush.ProvideValue(context);
             context.ProvideTargetProperty = null;
             backgroundSetter.Value = backgroundBinding;
             context.PopParent();

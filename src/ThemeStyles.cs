@@ -176,7 +176,7 @@ namespace CompiledAvaloniaXaml
                 { RootObject = resources, IntermediateRoot = resources };
             var dropDownStyle = new Style
             {
-                Selector = Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown))
+                Selector = Selectors.OfType(null, typeof(DropDown))
             };
             dropDownStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("ThemeControlMidBrush")));
             dropDownStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
@@ -187,21 +187,21 @@ namespace CompiledAvaloniaXaml
 
             var hoverStyle = new Style
             {
-                Selector = Selectors.Class(Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown)), ":pointerover")
+                Selector = Selectors.Class(Selectors.OfType(null, typeof(DropDown)), ":pointerover")
             };
             hoverStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("ThemeButtonHoveredBrush")));
             resources.Add(hoverStyle);
 
             var pressedStyle = new Style
             {
-                Selector = Selectors.Class(Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown)), ":pressed")
+                Selector = Selectors.Class(Selectors.OfType(null, typeof(DropDown)), ":pressed")
             };
             pressedStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("ThemeControlHighBrush")));
             resources.Add(pressedStyle);
 
             var disabledStyle = new Style
             {
-                Selector = Selectors.Class(Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown)), ":disabled")
+                Selector = Selectors.Class(Selectors.OfType(null, typeof(DropDown)), ":disabled")
             };
             // Opacity comes from a resource, so disabled drop-downs dim to whatever the theme
             // defines.
@@ -213,7 +213,7 @@ namespace CompiledAvaloniaXaml
             var openLeftStyle = new Style
             {
                 Selector = Selectors.OfType(
-                    Selectors.Template(Selectors.Class(Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown)), "OpenLeft")),
+                    Selectors.Template(Selectors.Class(Selectors.OfType(null, typeof(DropDown)), "OpenLeft")),
                     typeof(AngleBox))
             };
             openLeftStyle.Add(new Setter(AngleBox.SideStyleProperty, AngleBoxSideStyle.OpenLeft));
@@ -222,7 +222,7 @@ namespace CompiledAvaloniaXaml
             var openRightStyle = new Style
             {
                 Selector = Selectors.OfType(
-                    Selectors.Template(Selectors.Class(Selectors.OfType(null, typeof(SS14.Launcher.Views.DropDown)), "OpenRight")),
+                    Selectors.Template(Selectors.Class(Selectors.OfType(null, typeof(DropDown)), "OpenRight")),
                     typeof(AngleBox))
             };
             openRightStyle.Add(new Setter(AngleBox.SideStyleProperty, AngleBoxSideStyle.OpenRight));

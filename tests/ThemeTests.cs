@@ -231,7 +231,7 @@ namespace Tests
             var spinner = Find<DungSpinner>(window);
             var box = Find<Viewbox>(window, v => v.Classes.Contains("DungSpinnerBox"));
             Assert.Equal(new Size(72, 72), box.Bounds.Size);
-            Assert.Equal(((Visual)box.GetVisualParent()!).Bounds.Width / 2, box.Bounds.Center.X, 1);
+            Assert.Equal(box.GetVisualParent()!.Bounds.Width / 2, box.Bounds.Center.X, 1);
 
             Tick();
             var first = spinner.AnimationProgress;
