@@ -11,7 +11,7 @@ namespace SS14.Launcher.Views
     /// </summary>
     public class DungSpinner : Control
     {
-        private const double Size = 64;
+        private const double SideLength = 64;
 
         private static readonly Geometry Ring = Geometry.Parse("M32,4 A28,28 0 1 1 4,32 L16,32 A16,16 0 1 0 32,16 Z");
 
@@ -38,11 +38,11 @@ namespace SS14.Launcher.Views
             set => SetValue(FillProperty, value);
         }
 
-        protected override Size MeasureOverride(Size availableSize) => new(Size, Size);
+        protected override Size MeasureOverride(Size availableSize) => new(SideLength, SideLength);
 
         public override void Render(DrawingContext context)
         {
-            var centre = Matrix.CreateTranslation(Size / 2, Size / 2);
+            var centre = Matrix.CreateTranslation(SideLength / 2, SideLength / 2);
             var turn = Matrix.CreateRotation(AnimationProgress * 2 * Math.PI);
             using (context.PushTransform(centre.Invert() * turn * centre))
                 context.DrawGeometry(Fill, null, Ring);
